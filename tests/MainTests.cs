@@ -1,0 +1,131 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using Xunit;
+
+namespace KONews.Tests
+{
+    public class MainTests : IDisposable
+    {
+        private readonly string oldDirectory = Environment.CurrentDirectory;
+        private readonly string workDirectory = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        private readonly main form = new main();
+
+        /// <summary>
+        /// Show the form in an empty working directory.
+        /// </summary>
+        public MainTests()
+        {
+            Directory.CreateDirectory(workDirectory);
+            Environment.CurrentDirectory = workDirectory;
+            form.Show();
+        }
+
+        public void Dispose()
+        {
+            form.Dispose();
+            Environment.CurrentDirectory = oldDirectory;
+            Directory.Delete(workDirectory, true);
+        }
+
+        private void Type(string name, string text)
+        {
+            form.Controls.Find(name, true)[0].Text = text;
+        }
+
+        /// <summary>
+        /// Click "Create News File" and return the caption of the message box it shows, or null.
+        /// </summary>
+        private string Create()
+        {
+            string caption = null;
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form open in Application.OpenForms)
+                {
+                    if (open != form)
+                    {
+                        caption = open.Text;
+                        timer.Stop();
+                        open.Close();
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+            ((Button)form.Controls.Find("btn_createnews", true)[0]).PerformClick();
+            timer.Dispose();
+            return caption;
+        }
+
+        [Fact]
+        public void StartOpensTheNewsCreator()
+        {
+            string title = null;
+            EventHandler close = (s, e) =>
+            {
+                foreach (Form open in Application.OpenForms)
+                {
+                    if (open is main && open != form)
+                    {
+                        title = open.Text;
+                        open.Close();
+                        return;
+                    }
+                }
+            };
+            Application.Idle += close;
+            try
+            {
+                typeof(main).Assembly.EntryPoint.Invoke(null, null);
+            }
+            finally
+            {
+                Application.Idle -= close;
+            }
+            Assert.Equal("News Creator, Cysanor 2009", title);
+        }
+
+        [Fact]
+        public void CreateWritesTheLoginNotice()
+        {
+            Type("newsb1Title", "Hi");
+            Type("newsb1Text", "one\ntwo");
+            Type("newsb2Title", "B2");
+            Type("newsb2Text", "x");
+
+            Assert.Null(Create());
+
+            // name length, name, body length, then each title and its text lines
+            byte[] expected = Encoding.ASCII.GetBytes("\x0C\0Login Notice" + "\x1D\0"
+                + "Hi#\0\n" + "one\n\0" + "two\n\0" + "#\0\n"
+                + "B2#\0\n" + "x\n\0" + "#\0\n");
+            Assert.Equal(expected, File.ReadAllBytes("news.kn"));
+        }
+
+        [Theory]
+        [InlineData("Hi", "")]
+        [InlineData("", "text")]
+        public void CreateRefusesAnEmptyBoxOneOrNoTitle(string title, string text)
+        {
+            Type("newsb1Title", title);
+            Type("newsb1Text", text);
+
+            Assert.Equal("KONews - Error", Create());
+            Assert.False(File.Exists("news.kn"));
+        }
+
+        [Fact]
+        public void DoubleClickOnNewsBoxThreeRenamesTheWindow()
+        {
+            Control box = form.Controls.Find("groupBox6", true)[0];
+            typeof(Control).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(box, new object[] { EventArgs.Empty });
+
+            Assert.Equal("KONews - Liek fish.", form.Text);
+        }
+    }
+}
