@@ -36,25 +36,30 @@ namespace KONews.Tests
         }
 
         /// <summary>
+        /// Close the first open window other than the form and return its title, or null.
+        /// </summary>
+        private string CloseOtherWindow()
+        {
+            foreach (Form open in Application.OpenForms)
+            {
+                if (open != form)
+                {
+                    string title = open.Text;
+                    open.Close();
+                    return title;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
         /// Click "Create News File" and return the caption of the message box it shows, or null.
         /// </summary>
         private string Create()
         {
             string caption = null;
             Timer timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form open in Application.OpenForms)
-                {
-                    if (open != form)
-                    {
-                        caption = open.Text;
-                        timer.Stop();
-                        open.Close();
-                        return;
-                    }
-                }
-            };
+            timer.Tick += (s, e) => caption = CloseOtherWindow() ?? caption;
             timer.Start();
             ((Button)form.Controls.Find("btn_createnews", true)[0]).PerformClick();
             timer.Dispose();
@@ -65,18 +70,7 @@ namespace KONews.Tests
         public void StartOpensTheNewsCreator()
         {
             string title = null;
-            EventHandler close = (s, e) =>
-            {
-                foreach (Form open in Application.OpenForms)
-                {
-                    if (open is main && open != form)
-                    {
-                        title = open.Text;
-                        open.Close();
-                        return;
-                    }
-                }
-            };
+            EventHandler close = (s, e) => title = CloseOtherWindow() ?? title;
             Application.Idle += close;
             try
             {
