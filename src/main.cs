@@ -62,14 +62,14 @@ namespace KONews
             string[] newsTexts = new string[3];
             int ntextcount = 0;
 
-            // add the news texts...
-            if (newsb1Text.Text.Length > 0)			// news box #1
+            // add the news texts of the boxes with a title, in step with the titles...
+            if (newsb1Title.Text.Length > 0)			// news box #1
                 newsTexts[ntextcount++] = newsb1Text.Text;
 
-            if (newsb2Text.Text.Length > 0)			// news box #2
+            if (newsb2Title.Text.Length > 0)			// news box #2
                 newsTexts[ntextcount++] = newsb2Text.Text;
 
-            if (newsb3Text.Text.Length > 0)			// news box #3
+            if (newsb3Title.Text.Length > 0)			// news box #3
                 newsTexts[ntextcount++] = newsb3Text.Text;
 
             // add news titles...

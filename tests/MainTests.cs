@@ -101,6 +101,22 @@ namespace KONews.Tests
         }
 
         [Theory]
+        [InlineData("B2", "", "B2#\0\n\n\0#\0\n")]
+        [InlineData("", "lost", "")]
+        public void CreateKeepsEachTextUnderItsOwnTitle(string title, string text, string written)
+        {
+            Type("newsb1Text", "one");
+            Type("newsb2Title", title);
+            Type("newsb2Text", text);
+            Type("newsb3Title", "C3");
+            Type("newsb3Text", "x");
+
+            Assert.Null(Create());
+            string body = written + "C3#\0\nx\n\0#\0\n";
+            Assert.EndsWith("Notice" + (char)body.Length + "\0" + body, Encoding.ASCII.GetString(File.ReadAllBytes("news.kn")));
+        }
+
+        [Theory]
         [InlineData("Hi", "")]
         [InlineData("", "text")]
         public void CreateRefusesAnEmptyBoxOneOrNoTitle(string title, string text)
