@@ -113,7 +113,7 @@ namespace KONews.Tests
 
             Assert.Null(Create());
             string body = written + "C3#\0\nx\n\0#\0\n";
-            Assert.EndsWith("Notice" + (char)body.Length + "\0" + body, Encoding.ASCII.GetString(File.ReadAllBytes("news.kn")));
+            Assert.Equal(Encoding.ASCII.GetBytes("\x0C\0Login Notice" + (char)body.Length + "\0" + body), File.ReadAllBytes("news.kn"));
         }
 
         [Theory]
