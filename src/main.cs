@@ -96,7 +96,7 @@ namespace KONews
             MemoryStream mStream = new MemoryStream(4096);
 
             ntextcount--;
-            int curz = 0;
+            int textIndex = 0;
 
             foreach (string s in newsTitles)
             {
@@ -110,7 +110,7 @@ namespace KONews
                 mStream.WriteByte(0x00);
                 mStream.WriteByte(0x0A);
 
-                string content = newsTexts[curz++] ?? string.Empty;
+                string content = newsTexts[textIndex++] ?? string.Empty;
 
                 foreach (string s2 in content.Split('\n'))
                 {
