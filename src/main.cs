@@ -60,27 +60,25 @@ namespace KONews
             string[] newsTitles = new string[3];
             int ntitlecount = 0;
             string[] newsTexts = new string[3];
-            int ntextcount = 0;
 
-            // add the news texts of the boxes with a title, in step with the titles...
+            // add news titles, each with its box's text...
             if (newsb1Title.Text.Length > 0)			// news box #1
-                newsTexts[ntextcount++] = newsb1Text.Text;
+            {
+                newsTitles[ntitlecount] = newsb1Title.Text;
+                newsTexts[ntitlecount++] = newsb1Text.Text;
+            }
 
             if (newsb2Title.Text.Length > 0)			// news box #2
-                newsTexts[ntextcount++] = newsb2Text.Text;
+            {
+                newsTitles[ntitlecount] = newsb2Title.Text;
+                newsTexts[ntitlecount++] = newsb2Text.Text;
+            }
 
             if (newsb3Title.Text.Length > 0)			// news box #3
-                newsTexts[ntextcount++] = newsb3Text.Text;
-
-            // add news titles...
-            if (newsb1Title.Text.Length > 0)			// news box #1
-                newsTitles[ntitlecount++] = newsb1Title.Text;
-
-            if (newsb2Title.Text.Length > 0)			// news box #2
-                newsTitles[ntitlecount++] = newsb2Title.Text;
-
-            if (newsb3Title.Text.Length > 0)			// news box #3
-                newsTitles[ntitlecount++] = newsb3Title.Text;
+            {
+                newsTitles[ntitlecount] = newsb3Title.Text;
+                newsTexts[ntitlecount++] = newsb3Text.Text;
+            }
 
             // error checking /fail safe checking
             if (ntitlecount == 0)
@@ -95,7 +93,6 @@ namespace KONews
             // so create the file...
             MemoryStream mStream = new MemoryStream(4096);
 
-            ntextcount--;
             int textIndex = 0;
 
             foreach (string s in newsTitles)
@@ -110,7 +107,7 @@ namespace KONews
                 mStream.WriteByte(0x00);
                 mStream.WriteByte(0x0A);
 
-                string content = newsTexts[textIndex++] ?? string.Empty;
+                string content = newsTexts[textIndex++];
 
                 foreach (string s2 in content.Split('\n'))
                 {
